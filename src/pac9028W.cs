@@ -30,7 +30,7 @@ namespace pac9028WNet
         public static Int16 LibVersion()
         {
             // The version is packed in hex digits: 0x131 reads as v1.31.
-            return (LANNOTRA.pac_i9028W_GetLibVersion());
+            return (NativeMethods.pac_i9028W_GetLibVersion());
         }
         /// <summary>
         /// This function gets the firmware version number of the I-9028W.
@@ -43,7 +43,7 @@ namespace pac9028WNet
         {
             // The firmware version is written into the ref argument. The return value is the
             // driver status code.
-            return (LANNOTRA.pac_i9028W_GetFirmwareVersion(slot, ref firmware));
+            return (NativeMethods.pac_i9028W_GetFirmwareVersion(slot, ref firmware));
         }
         /// <summary>
         /// This function gets the build date of the pac_i9028W.dll
@@ -55,7 +55,7 @@ namespace pac9028WNet
             // be at least as large as the date string the library writes, terminator included. 32
             // bytes leaves room for "YYYY-MM-DD" and its NUL.
             byte[] libDate = new byte[32];
-            LANNOTRA.pac_i9028W_GetLibDate(libDate);
+            NativeMethods.pac_i9028W_GetLibDate(libDate);
             // The returned string is not cut at the first NUL, so callers comparing it to a date
             // literal must trim trailing '\0' characters.
             return AscArr2Str(libDate);
@@ -67,7 +67,7 @@ namespace pac9028WNet
         /// <returns></returns>
         static public Int16 Init(Int32 slot)
         {
-            return (LANNOTRA.pac_i9028W_Init(slot));
+            return (NativeMethods.pac_i9028W_Init(slot));
         }
         /// <summary>
         /// This function gets the last output status of the module.
@@ -76,7 +76,7 @@ namespace pac9028WNet
         /// <returns>Last output status</returns>
         static public Int16 LastOutputStatus(Int32 slot)
         {
-            return (LANNOTRA.pac_i9028W_GetModuleLastOutputStatus(slot));
+            return (NativeMethods.pac_i9028W_GetModuleLastOutputStatus(slot));
         }
         #endregion
         #region PowerOn and Safe Value Functions
@@ -87,7 +87,7 @@ namespace pac9028WNet
         /// <returns>All the power-on value</returns>
         static public Int16 GetPowerOnBlock(Int32 slot)
         {
-            return (LANNOTRA.pac_i9028W_GetPowerOnBlock(slot));
+            return (NativeMethods.pac_i9028W_GetPowerOnBlock(slot));
         }
         /// <summary>
         /// This function sets the Power-on value and Safe-value enable status.
@@ -97,7 +97,7 @@ namespace pac9028WNet
         /// <returns></returns>
         static public Int16 SetPowerOnEnableStatus(Int32 slot, Int16 powerType)
         {
-            return (LANNOTRA.pac_i9028W_SetPowerOnEnStatus(slot, powerType));
+            return (NativeMethods.pac_i9028W_SetPowerOnEnStatus(slot, powerType));
         }
         /// <summary>
         /// This function gets the Power-on value and Safe-value enable status.
@@ -107,7 +107,7 @@ namespace pac9028WNet
         /// <returns></returns>
         static public Int16 GetPowerOnEnableStatus(Int32 slot, ref Int16 powerType)
         {
-            return (LANNOTRA.pac_i9028W_GetPowerOnEnStatus(slot, ref powerType));
+            return (NativeMethods.pac_i9028W_GetPowerOnEnStatus(slot, ref powerType));
         }
         /// <summary>
         /// This function writes the Power-on AO value of a channel.
@@ -119,7 +119,7 @@ namespace pac9028WNet
         /// <returns></returns>
         static public Int16 WritePowerOn_AO(Int32 slot, Int32 ch, Int16 gain, Single aoData)
         {
-            return (LANNOTRA.pac_i9028W_WritePowerOn_AO(slot, ch, gain, aoData));
+            return (NativeMethods.pac_i9028W_WritePowerOn_AO(slot, ch, gain, aoData));
         }
         /// <summary>
         /// This function reads the Power-on AO value of a channel.
@@ -133,7 +133,7 @@ namespace pac9028WNet
             // This read and the other void reads give no status. On a failed call, gain and aoData
             // keep whatever values the caller passed in, so callers should initialise them before
             // the call.
-            LANNOTRA.pac_i9028W_ReadPowerOn_AO(slot, ch, ref gain, ref aoData);
+            NativeMethods.pac_i9028W_ReadPowerOn_AO(slot, ch, ref gain, ref aoData);
         }
         /// <summary>
         /// This function writes the Safe AO value of a channel.
@@ -145,7 +145,7 @@ namespace pac9028WNet
         /// <returns></returns>
         static public Int16 WriteSafe_AO(Int32 slot, Int32 ch, Int16 gain, Single aoData)
         {
-            return (LANNOTRA.pac_i9028W_WriteSafe_AO(slot, ch, gain, aoData));
+            return (NativeMethods.pac_i9028W_WriteSafe_AO(slot, ch, gain, aoData));
         }
         /// <summary>
         /// This function reads the Safe AO value of a channel.
@@ -156,7 +156,7 @@ namespace pac9028WNet
         /// <param name="aoData">AO value</param>
         static public void ReadSafe_AO(Int32 slot, Int32 ch, ref Int16 gain, ref Single aoData)
         {
-            LANNOTRA.pac_i9028W_ReadSafe_AO(slot, ch, ref gain, ref aoData);
+            NativeMethods.pac_i9028W_ReadSafe_AO(slot, ch, ref gain, ref aoData);
         }
         /// <summary>
         /// This function writes the Power-on AO value of a channel in hex format.
@@ -168,7 +168,7 @@ namespace pac9028WNet
         /// <returns></returns>
         static public Int16 WritePowerOnHex_AO(Int32 slot, Int32 ch, Int16 gain, Int16 hVal)
         {
-            return (LANNOTRA.pac_i9028W_WritePowerOnHex_AO(slot, ch, gain, hVal));
+            return (NativeMethods.pac_i9028W_WritePowerOnHex_AO(slot, ch, gain, hVal));
         }
         /// <summary>
         /// This function reads the Power-on AO value of a channel in hex format.
@@ -179,7 +179,7 @@ namespace pac9028WNet
         /// <param name="hVal">AO hex value</param>
         static public void ReadPowerOnHex_AO(Int32 slot, Int32 ch, ref Int16 gain, ref Int16 hVal)
         {
-            LANNOTRA.pac_i9028W_ReadPowerOnHex_AO(slot, ch, ref gain, ref hVal);
+            NativeMethods.pac_i9028W_ReadPowerOnHex_AO(slot, ch, ref gain, ref hVal);
         }
         /// <summary>
         /// This function writes the Safe AO value of a channel in hex format.
@@ -191,7 +191,7 @@ namespace pac9028WNet
         /// <returns></returns>
         static public Int16 WriteSafeHex_AO(Int32 slot, Int32 ch, Int16 gain, Int16 fVal)
         {
-            return (LANNOTRA.pac_i9028W_WriteSafeHex_AO(slot, ch, gain, fVal));
+            return (NativeMethods.pac_i9028W_WriteSafeHex_AO(slot, ch, gain, fVal));
         }
         /// <summary>
         /// This function reads the Safe AO value of a channel in hex format.
@@ -204,7 +204,7 @@ namespace pac9028WNet
         {
             // Safe values are the outputs enabled through SetPowerOnEnableStatus. This call
             // returns them as raw hex codes rather than as scaled floats.
-            LANNOTRA.pac_i9028W_ReadSafeHex_AO(slot, ch, ref gain, ref fVal);
+            NativeMethods.pac_i9028W_ReadSafeHex_AO(slot, ch, ref gain, ref fVal);
         }
         #endregion
 
@@ -222,7 +222,7 @@ namespace pac9028WNet
             // The meaning of ifWDT_Overwrite is documented here only for 0, where a watchdog
             // timeout does not automatically change the power-on value. The units of wdtTimeout
             // are set by the driver.
-            return (LANNOTRA.pac_i9028W_SetModuleWDTConfig(slot, enStatus, wdtTimeout, ifWDT_Overwrite));
+            return (NativeMethods.pac_i9028W_SetModuleWDTConfig(slot, enStatus, wdtTimeout, ifWDT_Overwrite));
         }
         /// <summary>
         /// This function gets the setting values of Module watchdog timer.
@@ -234,7 +234,7 @@ namespace pac9028WNet
         /// <returns></returns>
         static public Int16 GetModuleWDTConfig(Int32 slot, ref Int16 enStatus, ref UInt32 wdtTimeout, ref Int32 ifWDT_Overwrite)
         {
-            return (LANNOTRA.pac_i9028W_GetModuleWDTConfig(slot, ref enStatus, ref wdtTimeout, ref ifWDT_Overwrite));
+            return (NativeMethods.pac_i9028W_GetModuleWDTConfig(slot, ref enStatus, ref wdtTimeout, ref ifWDT_Overwrite));
         }
         /// <summary>
         /// This function gets the Module watchdog timer status.
@@ -245,7 +245,7 @@ namespace pac9028WNet
         {
             // The raw module watchdog status is returned unchanged: 1 means the watchdog expired
             // and 0 means it did not.
-            return (LANNOTRA.pac_i9028W_GetModuleWDTStatus(slot));
+            return (NativeMethods.pac_i9028W_GetModuleWDTStatus(slot));
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace pac9028WNet
         /// </summary>
         static public void RefreshWDT(Int32 slot)
         {
-            LANNOTRA.pac_i9028W_RefreshModuleWDT(slot);
+            NativeMethods.pac_i9028W_RefreshModuleWDT(slot);
         }
         /// <summary>
         /// This is a separate driver call from RefreshWDT. Its effect on an expired watchdog status
@@ -262,7 +262,7 @@ namespace pac9028WNet
         /// </summary>
         static public void ResetWDT(Int32 slot)
         {
-            LANNOTRA.pac_i9028W_ResetModuleWDT(slot);
+            NativeMethods.pac_i9028W_ResetModuleWDT(slot);
         }
         #endregion
 
@@ -277,7 +277,7 @@ namespace pac9028WNet
         /// <returns></returns>
         static public Int16 WriteAO(Int32 slot, Int32 ch, Int16 gain, Single aoData)
         {
-            return (LANNOTRA.pac_i9028W_WriteAO(slot, ch, gain, aoData));
+            return (NativeMethods.pac_i9028W_WriteAO(slot, ch, gain, aoData));
         }
         /// <summary>
         /// This function reads the AO value of a channel.
@@ -288,7 +288,7 @@ namespace pac9028WNet
         /// <param name="aoData">AO value</param>
         static public void ReadAO(Int32 slot, Int32 ch, ref Int16 gain, ref Single aoData)
         {
-            LANNOTRA.pac_i9028W_ReadAO(slot, ch, ref gain, ref aoData);
+            NativeMethods.pac_i9028W_ReadAO(slot, ch, ref gain, ref aoData);
         }
         /// <summary>
         /// This function writes the AO value of a channel in hex format.
@@ -302,7 +302,7 @@ namespace pac9028WNet
         {
             // aoHex is passed as the raw code for the given gain, with no scaling on this side.
             // Values above 0x7FFF need an unchecked cast to Int16.
-            return (LANNOTRA.pac_i9028W_WriteAOHex(slot, ch, gain, aoHex));
+            return (NativeMethods.pac_i9028W_WriteAOHex(slot, ch, gain, aoHex));
         }
         /// <summary>
         /// This function reads the AO value of a channel in hex format.
@@ -313,7 +313,7 @@ namespace pac9028WNet
         /// <param name="aoHex">AO hex value</param>
         static public void ReadAOHex(Int32 slot, Int32 ch, ref Int16 gain, ref Int16 aoHex)
         {
-            LANNOTRA.pac_i9028W_ReadAOHex(slot, ch, ref gain, ref aoHex);
+            NativeMethods.pac_i9028W_ReadAOHex(slot, ch, ref gain, ref aoHex);
         }
         /// <summary>
         /// This function reads the gain and offset values of a channel.
@@ -327,7 +327,7 @@ namespace pac9028WNet
         {
             // gain is passed by value here and selects which range's calibration is read. gVal is
             // unsigned while oVal is signed, matching the native signature.
-            LANNOTRA.pac_i9028W_ReadAO_GainOffset(slot, ch, gain, ref gVal, ref oVal);
+            NativeMethods.pac_i9028W_ReadAO_GainOffset(slot, ch, gain, ref gVal, ref oVal);
         }
         #endregion
 
@@ -343,7 +343,7 @@ namespace pac9028WNet
         {
             // block and address are passed through unchecked. Their valid ranges are set by the
             // driver and the module's FRAM size.
-            return (LANNOTRA.pac_i9028W_FRAM_WriteByte(slot, block, address, data));
+            return (NativeMethods.pac_i9028W_FRAM_WriteByte(slot, block, address, data));
         }
         /// <summary>
         /// This function reads one byte from the FRAM.
@@ -354,7 +354,7 @@ namespace pac9028WNet
         /// <param name="data">The data read.</param>
         static public Int16 FRAM_ReadByte(Int32 slot, Int32 block, Int32 address, ref Byte data)
         {
-            return (LANNOTRA.pac_i9028W_FRAM_ReadByte(slot, block, address, ref data));
+            return (NativeMethods.pac_i9028W_FRAM_ReadByte(slot, block, address, ref data));
         }
         #endregion
         #endregion
@@ -395,7 +395,7 @@ namespace pac9028WNet
         /// because a mismatch corrupts the stack or the values read back rather than raising an
         /// error.
         /// </summary>
-        private class LANNOTRA
+        private class NativeMethods
         {
             /// <summary>
             /// No CallingConvention or CharSet is given, so the platform default of the runtime is
