@@ -373,16 +373,14 @@ namespace pac9028WNet
             // bytes of the UTF-16 output are decoded. That is half as many characters as the
             // source had; for the 32-byte date buffer only 16 characters come back. Any bytes
             // after the terminating NUL are kept as NUL characters rather than trimmed.
-            string result1 = Encoding.Unicode.GetString(tempResult, 0, b.Length);
-            return (result1);
+            return Encoding.Unicode.GetString(tempResult, 0, b.Length);
         }
         public static string Arr2Str(byte[] buffer)
         {
-            Encoding dstEncoding = Encoding.Unicode;
             // The buffer is read as UTF-16, two bytes per character. An odd-length buffer loses
             // its last byte to a replacement character, and a null buffer throws
             // ArgumentNullException.
-            return dstEncoding.GetString(buffer, 0, buffer.Length);
+            return Encoding.Unicode.GetString(buffer, 0, buffer.Length);
         }
         #endregion
 
