@@ -7,7 +7,7 @@ using Xunit;
 namespace pac9028WNet.Tests
 {
     /// <summary>
-    /// Each job through pac9028W on the driver stand-in. The stand-in's state is process-wide, so
+    /// The public calls of pac9028W on the driver stand-in. The stand-in's state is process-wide, so
     /// the tests stay in this one class and each uses its own slot.
     /// </summary>
     public class pac9028WTests
